@@ -267,10 +267,9 @@ namespace AxPLAYLISTLib
         
         public virtual void OnSelectionChanged()
         {
-            System.EventArgs e = new System.EventArgs();
             // The wrapper control, not this multicaster, is passed as sender, so handlers see the
             // control they subscribed to.
-            this.parent.RaiseOnOnSelectionChanged(this.parent, e);
+            this.parent.RaiseOnOnSelectionChanged(this.parent, new System.EventArgs());
         }
     }
 }
